@@ -16,6 +16,9 @@ namespace BCLib
 		public CButton[] alphabet = new CButton[CCharArray.length];
 		public CGraphButton enter;
 		public CGraphButton erase;
+		public MenuItem newGame;
+		public MenuItem outerWords;
+		public MenuItem innerWords;
 		//------------------------------------------------------
 		[STAThread]
 		static void Main()
@@ -28,6 +31,12 @@ namespace BCLib
 			Text = "Быки и коровы";
 			FormBorderStyle = FormBorderStyle.FixedSingle;
 			MaximizeBox = false;
+			Menu = new MainMenu();
+			MenuItem game = Menu.MenuItems.Add("Игра");
+			game.Popup += new EventHandler(OnGamePopup);
+			newGame = game.MenuItems.Add("Новая игра", new EventHandler(OnNewGame));
+			outerWords = game.MenuItems.Add("Слова из файла...", new EventHandler(OnOuterWords));
+			innerWords = game.MenuItems.Add("Встроенные слова", new EventHandler(OnInnerWords));
 			ClientSize = new System.Drawing.Size(249, 258);
 			// CCharPosArray reads its row labels from Controls[5 - row]: one control goes first,
 			// then the labels of rows 4 down to 0, left of the grid.
@@ -87,6 +96,35 @@ namespace BCLib
 		private void OnErase(object sender, EventArgs e)
 		{
 			tryWord.Clear();
+		}
+		//------------------------------------------------------
+		private void OnNewGame(object sender, EventArgs e)
+		{
+			secret.NewSecret();
+			tryWord.Clear();
+			words.Clear();
+			charArray.Clear();
+			charPos.Clear();
+		}
+		//------------------------------------------------------
+		private void OnOuterWords(object sender, EventArgs e)
+		{
+			OpenFileDialog dlg = new OpenFileDialog();
+			dlg.Filter = "Текстовые файлы (*.txt)|*.txt|Все файлы (*.*)|*.*";
+			if(dlg.ShowDialog(this) == DialogResult.OK)
+				secret.SetOuterWords(dlg.FileName);
+		}
+		//------------------------------------------------------
+		private void OnInnerWords(object sender, EventArgs e)
+		{
+			secret.SetInnerWords();
+		}
+		//------------------------------------------------------
+		private void OnGamePopup(object sender, EventArgs e)
+		{
+			// Checks the list of words in use.
+			innerWords.Checked = secret.EmbeggedWords();
+			outerWords.Checked = !secret.EmbeggedWords();
 		}
 	}//CMainForm
 }//BCLib

@@ -221,5 +221,34 @@ namespace BCLib.Tests
                 Assert.Equal("к____", f.secret.ToString());
             }
         }
+
+        [Fact]
+        public void NewGameMenuDrawsASecretAndEmptiesEveryPart()
+        {
+            using (var f = NewGame("абвгд"))
+            {
+                Enter(f, "книга", "вилка");
+                Mark(f, 0, 0, 2);
+                Mark(f, 0, 1, 1);
+                ClickCell(f, 0, 0, 2);
+                Type(f, "пир");
+
+                f.newGame.PerformClick();
+                Assert.NotEqual("абвгд", f.secret.GetSecret());
+                Assert.True(CWord.WordValid(f.secret.GetSecret()));
+                Assert.Equal("_____", f.secret.ToString());
+                Assert.Equal("_____", f.tryWord.ToString());
+                Assert.Equal(0, f.words.GetCount());
+                Assert.False(Tile(f, 0, 0).Visible);
+                Assert.DoesNotContain(f.Controls.OfType<CMark>(), m => m.Visible);
+                Assert.All(f.alphabet, b => Assert.Equal(CCharArray.EStatus.noth, b.Status));
+                Assert.DoesNotContain(f.alphabet, b => b.Bull);
+                Assert.Equal(0, f.charPos.GetCount());
+                Assert.DoesNotContain(f.Controls.OfType<CCharPosition>(), c => c.Visible);
+                Assert.False(RowLabel(f, 0).Visible);
+                Type(f, "пир");
+                Assert.Equal("пир__", f.tryWord.ToString());
+            }
+        }
     }
 }
