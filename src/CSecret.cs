@@ -37,8 +37,7 @@ namespace BCLib
         // Поток базы слов
         private StreamReader sr;
         /// <summary>
-        /// Estimated number of words in the current list, derived from its total character length
-        /// in SetWordsCount.
+        /// Number of words in the current list: its lines, counted in SetWordsCount.
         /// </summary>
         private int mWordsCount;
 
@@ -61,11 +60,12 @@ namespace BCLib
 
         protected void SetWordsCount()
         {
+            // The reader left open by GetRandomSecret is closed before it is replaced.
+            if (sr != null) sr.Close();
             sr = GetWordsStream();
-            // Assumes every line is CWord.Length characters plus a two-character line break, with
-            // none after the last line. For example, with a word length of 4 and 20 words, the
-            // text is 20*6-2 = 118 characters, and (118+2)/6 = 20.
-            mWordsCount = (sr.ReadToEnd().Length + 2) / (CWord.Length + 2);
+            // Counts lines, so line breaks of one or two characters both give the right count.
+            mWordsCount = 0;
+            while (sr.ReadLine() != null) mWordsCount++;
         }
 
         // Установка позиции символа
@@ -136,13 +136,10 @@ namespace BCLib
             // again from the start.
             sr.Close();
             sr = GetWordsStream();
-            // pos is in the range 0 to mWordsCount-1, so it always names an existing line under
-            // the fixed-width layout.
+            // pos is in the range 0 to mWordsCount-1, so it always names an existing line.
             int pos = rnd.Next(mWordsCount);
-            char[] buffer = new char[mWordsCount * (CWord.Length + 2)];
-            // Skips pos whole lines by character count, so the next ReadLine returns line pos only
-            // if every earlier line is exactly CWord.Length plus two characters.
-            sr.Read(buffer, 0, pos * (CWord.Length + 2));
+            // Skips pos whole lines, whatever their line breaks, so the next ReadLine returns line pos.
+            for (int i = 0; i < pos; i++) sr.ReadLine();
             string Secret = sr.ReadLine();
             return Secret;
         }
@@ -153,8 +150,8 @@ namespace BCLib
             {
                 embeggedWords = false;
                 wordsPath = fname;
-                // Opens a new reader on the outer file and recounts its words. The reader used
-                // before the switch is not closed here.
+                // Closes the reader used before the switch, opens a new one on the outer file and
+                // recounts its words.
                 SetWordsCount();
                 return true;                
             }
@@ -182,16 +179,16 @@ namespace BCLib
             bool HasGoodWord = false;
             try
             {
-                sr = new StreamReader(fname, Encoding.Default);
-                while ((word = sr.ReadLine()) != null)
-                {
-                    // One line of the wrong length rejects the whole file, because the fixed-width
-                    // skip in GetRandomSecret depends on every line having that length.
-                    if (word.Length != CWord.Length)
-                        return false;
-                    if (CWord.WordValid(word))
-                        HasGoodWord = true;
-                }
+                using (sr = new StreamReader(fname, Encoding.Default))
+                    while ((word = sr.ReadLine()) != null)
+                    {
+                        // One line of the wrong length rejects the whole file: every line must
+                        // hold one word of that length.
+                        if (word.Length != CWord.Length)
+                            return false;
+                        if (CWord.WordValid(word))
+                            HasGoodWord = true;
+                    }
             }
             catch (IOException) { return false; }
             // The file must also contain at least one word that passes WordValid, otherwise

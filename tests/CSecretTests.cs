@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using Xunit;
@@ -41,11 +42,24 @@ namespace BCLib.Tests
                 Assert.Contains(secret.GetSecret(), new[] { "абвгд", "ежзий" });
             }
 
+            // Lines that end in LF alone: every word is drawn in its turn, none in pieces.
+            string lfFile = Path.GetTempFileName();
+            File.WriteAllText(lfFile, "абвгд\nежзий\n", Encoding.UTF8);
+            Assert.True(secret.SetOuterWords(lfFile));
+            var drawn = new HashSet<string>();
+            for (int i = 0; i < 50; i++)
+            {
+                secret.NewSecret();
+                drawn.Add(secret.GetSecret());
+            }
+            Assert.Equal(new[] { "абвгд", "ежзий" }, drawn.OrderBy(w => w));
+
             secret.SetInnerWords();
             Assert.True(secret.EmbeggedWords());
             secret.NewSecret();
             Assert.Contains(secret.GetSecret(), embedded);
             File.Delete(file);
+            File.Delete(lfFile);
         }
     }
 }
