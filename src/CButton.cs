@@ -90,7 +90,7 @@ namespace BCLib
 			// The error tile '_' draws only its background, no text.
 			if(Char != CCharArray.errorChar)
 				e.Graphics.DrawString(mAlphabet.GetChar(mCharIndex).ToString(), f,
-					new System.Drawing.SolidBrush(System.Drawing.Color.White), 
+					System.Drawing.Brushes.White, 
 					3, -2);
 			f.Dispose();
 		}

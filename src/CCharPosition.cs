@@ -47,7 +47,7 @@ namespace BCLib
 					System.Drawing.Font f = new System.Drawing.Font("Tahoma", 10);
 					if(Char != CCharArray.errorChar)
 						e.Graphics.DrawString(mAlphabet.GetChar(mCharIndex).ToString(), f,
-							new System.Drawing.SolidBrush(System.Drawing.Color.White), 
+							System.Drawing.Brushes.White, 
 							3, -2);
 					f.Dispose();
 					break;

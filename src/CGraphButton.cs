@@ -44,7 +44,7 @@ namespace BCLib
 				e.Graphics.DrawImage(bmp, 0, 0);
 			System.Drawing.Font f = new System.Drawing.Font("Verdana", 10, System.Drawing.FontStyle.Bold);
 			e.Graphics.DrawString(mCaption.ToString(), f,
-				new System.Drawing.SolidBrush(System.Drawing.Color.White), 
+				System.Drawing.Brushes.White, 
 															3, -1);
 			f.Dispose();
 		}

@@ -32,7 +32,9 @@ namespace BCLib
             // With no bulls or cows a white horizontal line is drawn instead.
             if(mMark.mBulls + mMark.mCows == 0)
             {
-                e.Graphics.DrawLine(new System.Drawing.Pen(colors[2]), 4, Height / 2, Width - 4, Height / 2);
+                System.Drawing.Pen pen = new System.Drawing.Pen(colors[2]);
+                e.Graphics.DrawLine(pen, 4, Height / 2, Width - 4, Height / 2);
+                pen.Dispose();
                 return;
             }
 			  for(int i = 0; i < mMark.mBulls; i++)
