@@ -123,8 +123,8 @@ namespace BCLib
 		private void OnGamePopup(object sender, EventArgs e)
 		{
 			// Checks the list of words in use.
-			innerWords.Checked = secret.EmbeggedWords();
-			outerWords.Checked = !secret.EmbeggedWords();
+			innerWords.Checked = secret.EmbeddedWords();
+			outerWords.Checked = !secret.EmbeddedWords();
 		}
 	}//CMainForm
 }//BCLib

@@ -26,7 +26,7 @@ namespace BCLib
         /// When true, the word list comes from the embedded resource and wordsPath is ignored;
         /// SetOuterWords and SetInnerWords switch it.
         /// </summary>
-        private bool embeggedWords = true;
+        private bool embeddedWords = true;
 
         // генератор случайных чисел
         private Random rnd;
@@ -109,7 +109,7 @@ namespace BCLib
         // Открытие потока базы слов (встроенной или внешней)
         protected StreamReader GetWordsStream()
         {
-            if (embeggedWords)
+            if (embeddedWords)
                 return new StreamReader(Assembly.GetExecutingAssembly().
                     GetManifestResourceStream("BCLib.words.txt"), Encoding.Default);
             else
@@ -124,7 +124,7 @@ namespace BCLib
                     MessageBox.Show(String.Format("Ошибка чтения файла слов ({0})!\n Будет использована предустановленная словарная база",
                         wordsPath), "Быки и коровы", MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
                     SetInnerWords();
-                    // SetInnerWords has already set embeggedWords to true, so this recursion takes
+                    // SetInnerWords has already set embeddedWords to true, so this recursion takes
                     // the embedded branch and goes at most one level deep.
                     return GetWordsStream();
                 }
@@ -148,7 +148,7 @@ namespace BCLib
         {
             if (WordsFileValid(fname))
             {
-                embeggedWords = false;
+                embeddedWords = false;
                 wordsPath = fname;
                 // Closes the reader used before the switch, opens a new one on the outer file and
                 // recounts its words.
@@ -162,14 +162,14 @@ namespace BCLib
 
         public void SetInnerWords()
         {
-            embeggedWords = true;
+            embeddedWords = true;
             wordsPath = "";
             SetWordsCount();
         }
 
-        public bool EmbeggedWords()
+        public bool EmbeddedWords()
         {
-            return embeggedWords;
+            return embeddedWords;
         }
 
         private bool WordsFileValid(string fname)

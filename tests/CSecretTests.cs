@@ -35,7 +35,7 @@ namespace BCLib.Tests
             string file = Path.GetTempFileName();
             File.WriteAllText(file, "абвгд\r\nежзий\r\n", Encoding.UTF8);
             Assert.True(secret.SetOuterWords(file));
-            Assert.False(secret.EmbeggedWords());
+            Assert.False(secret.EmbeddedWords());
             for (int i = 0; i < 10; i++)
             {
                 secret.NewSecret();
@@ -55,7 +55,7 @@ namespace BCLib.Tests
             Assert.Equal(new[] { "абвгд", "ежзий" }, drawn.OrderBy(w => w));
 
             secret.SetInnerWords();
-            Assert.True(secret.EmbeggedWords());
+            Assert.True(secret.EmbeddedWords());
             secret.NewSecret();
             Assert.Contains(secret.GetSecret(), embedded);
             File.Delete(file);
