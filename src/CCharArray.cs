@@ -93,7 +93,7 @@ namespace BCLib
 		public void SetStatus(int index, EStatus s)
 		{
 			// The error slot never changes status and raises no events.
-			if(mChars[index].mChar == '_') return;
+			if(mChars[index].mChar == errorChar) return;
 			if(s == EStatus.cow)
 			{
 				int count = 0;

@@ -30,11 +30,11 @@ namespace BCLib
                 words[i] = new CWord(ca, panel, CButton.EContainer.WordArray);
                 // Rows are 16 pixels apart, starting at 32. The marks are placed one pixel lower,
                 // at 33, and just to the right of their word.
-                words[i].Top = 32 + i * 16;
+                words[i].Top = 32 + i * CButton.side;
                 words[i].Left = 4;
                 
                 marks[i] = new CMark(panel);
-                marks[i].Top = 33 + i * 16;
+                marks[i].Top = 33 + i * CButton.side;
                 marks[i].Left = 4 + words[i].Width;
 
                 for(int j = 0; j < CWord.Length; j++)
