@@ -23,7 +23,7 @@ namespace BCLib
 		public EPosStatus GetPrevPosStatus()
 		{
 			// Cycles backwards: noth goes to bull, otherwise one step down.
-			return (PosStatus == EPosStatus.noth) ? EPosStatus.bull : (EPosStatus)((int)PosStatus - 1);
+			return (PosStatus == EPosStatus.noth) ? EPosStatus.bull : PosStatus - 1;
 		}
 		//---------------------------------------
 		protected override void OnPaint(System.Windows.Forms.PaintEventArgs e)

@@ -116,8 +116,7 @@ namespace BCLib
             {
                 try
                 {
-                    StreamReader st = new StreamReader(wordsPath, Encoding.Default);
-                    return st;
+                    return new StreamReader(wordsPath, Encoding.Default);
                 }
                 catch (IOException)
                 {
@@ -140,8 +139,7 @@ namespace BCLib
             int pos = rnd.Next(mWordsCount);
             // Skips pos whole lines, whatever their line breaks, so the next ReadLine returns line pos.
             for (int i = 0; i < pos; i++) sr.ReadLine();
-            string Secret = sr.ReadLine();
-            return Secret;
+            return sr.ReadLine();
         }
 
         public bool SetOuterWords(string fname)
