@@ -107,15 +107,15 @@ namespace BCLib
 		{
 			// Valid means exactly Length letters, all valid and none repeated.
 			char[] cs = s.ToCharArray();
-			bool k = (cs.Length == Length);
+			bool valid = (cs.Length == Length);
 			for(int i = 0; i < cs.Length; i++)
 			{
 				if(!CCharArray.IsValid(cs[i])) 
-					k = false; // length and difference
+					valid = false; // length and difference
 				if(s.IndexOf(cs[i], i + 1) != -1) 
-					k = false;
+					valid = false;
 			}
-			return k;
+			return valid;
 		}
 		//---------------------------------------
 		public BullsCowsCount Compare(string Word)
@@ -143,7 +143,7 @@ namespace BCLib
 			return BC;
 		}
 		//---------------------------------------
-		public string ToString()
+		public override string ToString()
 		{
 			string s = "";
 			for(int i = 0; i < Length; i++)
