@@ -117,7 +117,7 @@ namespace BCLib
 			Click();
 		}
 		//---------------------------------------
-		protected void Click()
+		protected new void Click()
 		{
 			switch(mContainer)
 			{

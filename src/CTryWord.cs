@@ -40,7 +40,7 @@ namespace BCLib
         }
 
         // Очистка слова        
-        public void Clear()
+        public new void Clear()
         {
             // Every position is reset, not just the first mPos, and input restarts at position 0.
             for (int i = 0; i < Length; i++)
